@@ -25,8 +25,9 @@ namespace GitRevision {
                 } catch (RepositoryNotFoundException)
                 {
                     // Each miss moves one folder up; at a filesystem root GetParent returns null,
-                    // so reading FullName throws and the search ends with an exception.
+                    // so the last RepositoryNotFoundException goes on and the search ends.
                     var parent = System.IO.Directory.GetParent(path);
+                    if (parent == null) throw;
                     path = parent.FullName;
                 }
             }
