@@ -20,8 +20,7 @@ namespace GitRevision {
             var path = args[0];
             while (true) {
                 try {
-                    var repository = new Repository(path);
-                    return repository;
+                    return new Repository(path);
                 } catch (RepositoryNotFoundException)
                 {
                     // Each miss moves one folder up; at a filesystem root GetParent returns null,
